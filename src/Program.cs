@@ -1,0 +1,5 @@
+var builder = WebApplication.CreateBuilder(args);
+builder.Services.AddControllersWithViews();
+var app = builder.Build();
+app.MapControllerRoute("default", "{controller=Products}/{action=Index}/{id?}");
+app.Run();
