@@ -19,3 +19,10 @@ public class Manufacturer
 {
     public string Name { get; set; }
 }
+
+public class User
+{
+    public string Login { get; set; }
+    public string Password { get; set; }
+    public string Role { get; set; }
+}
