@@ -105,10 +105,9 @@ public class ProductsController : Controller
     {
         if (ModelState.IsValid)
         {
-            // The match uses the Article from the posted form, not the route id, so a changed
-            // Article updates whichever product has that Article; when none matches, nothing is
-            // saved yet the user is still sent to Index.
-            var index = Data.FakeDbContext.Products.FindIndex(p => p.Article == product.Article);
+            // The match uses the route id, so a changed Article is saved with the rest; when none
+            // matches, nothing is saved yet the user is still sent to Index.
+            var index = Data.FakeDbContext.Products.FindIndex(p => p.Article == id);
             if (index != -1)
             {
                 // The posted object replaces the stored one outright, so fields missing from the
