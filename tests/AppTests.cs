@@ -46,7 +46,7 @@ public class AppTests : IClassFixture<WebApplicationFactory<Program>>
     {
         await Post("/Account/Login", "login=admin&password=admin");
         const string fields = "&Unit=pcs&Price=3&Manufacturer.Name=Tm&Discount=0&QuantityInStock=4&Description=Test";
-        Assert.Contains("The Name field is required", await (await Post("/Products/Create", "Article=T1&Name=" + fields)).Content.ReadAsStringAsync());
+        Assert.Contains("<li>The Name field is required", await (await Post("/Products/Create", "Article=T1&Name=" + fields)).Content.ReadAsStringAsync());
         Assert.Equal(HttpStatusCode.NotFound, await Status("/Products/Details/T1"));
         await Post("/Products/Create", "Article=T1&Name=Tool" + fields);
         Assert.Contains("Tool", await client.GetStringAsync("/Products/Details/T1"));
